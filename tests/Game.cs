@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using BepInEx;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -16,16 +17,20 @@ static class Game
 {
     internal static readonly string Dir = AppContext.BaseDirectory;
 
-    // Loads the plug-in again, as the host loads it, and runs frames until its loads finish.
+    internal static BaseUnityPlugin? Plugin { get; private set; }
+
+    // Loads the plug-in again, as the host loads it, and runs frames until its loads finish. The
+    // plug-in loaded before is switched off, so that one F10 dumps once.
     internal static string Load() => Capture(() =>
     {
-        Loader.LoadPlugins(Path.Combine(Dir, "Gacheak.dll"));
+        Plugin?.gameObject.SetActive(false);
+        Plugin = Loader.LoadPlugins(Path.Combine(Dir, "Gacheak.dll"))[0];
         for (var i = 0; i < 10; i++) Engine.RunFrame();
     });
 
     internal static string Frame(params KeyCode[] pressed) => Capture(() => Engine.RunFrame(pressed));
 
-    static string Capture(Action action)
+    internal static string Capture(Action action)
     {
         var console = Console.Out;
         var log = new StringWriter();
@@ -35,11 +40,11 @@ static class Game
         return log.ToString();
     }
 
-    // Makes a GameObject under parent, in the active scene.
-    internal static GameObject Make(string name, GameObject? parent = null, params Type[] components)
+    // Makes a GameObject under parent, in the active scene, and gives its first component.
+    internal static T Make<T>(string name, GameObject? parent = null, params Type[] others) where T : Component
     {
-        var gameObject = new GameObject(name, components);
+        var gameObject = new GameObject(name, others);
         gameObject.transform.SetParent(parent?.transform);
-        return gameObject;
+        return gameObject.GetComponent<T>() ?? gameObject.AddComponent<T>();
     }
 }
