@@ -64,6 +64,11 @@ public class Plugin : BaseUnityPlugin
         if (Input.GetKeyDown(KeyCode.F10))
         {
             ModDebug.DumpScene();
+            ModDebug.DumpAirportText();
+            ModDebug.DumpAirportHierarchy();
+            ModDebug.DumpMusicTaggedObjects();
+            ModDebug.DumpEnableMusicInstances();
+            LocalizationPatcher.DumpLanguage(LocalizedText.CURRENT_LANGUAGE);
         }
     }
 }

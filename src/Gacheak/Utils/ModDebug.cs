@@ -91,7 +91,7 @@ internal static class ModDebug
         Plugin.Log.LogInfo($"--- {count} TMP_Text found ---");
     }
 
-    static void DumpAirportHierarchy()
+    internal static void DumpAirportHierarchy()
     {
         // GameObject.Find returns only active objects, so an inactive Airport is reported as not
         // found.
@@ -114,7 +114,7 @@ internal static class ModDebug
         }
     }
 
-    static void DumpMusicTaggedObjects()
+    internal static void DumpMusicTaggedObjects()
     {
         Plugin.Log.LogInfo("--- Objects tagged Music ---");
         GameObject[] musicObjects;
@@ -143,7 +143,7 @@ internal static class ModDebug
         }
     }
 
-    static void DumpEnableMusicInstances()
+    internal static void DumpEnableMusicInstances()
     {
         Plugin.Log.LogInfo("--- EnableMusic instances ---");
         EnableMusic[] instances;
