@@ -81,11 +81,11 @@ internal static class ModDebug
         var count = 0;
         // FindObjectsOfTypeAll also returns assets and prefabs. The IsValid check keeps only
         // objects that belong to a scene.
-        var allTasks = Resources.FindObjectsOfTypeAll<TMPro.TMP_Text>();
-        foreach (var task in allTasks)
+        var texts = Resources.FindObjectsOfTypeAll<TMPro.TMP_Text>();
+        foreach (var text in texts)
         {
-            if (!task.gameObject.scene.IsValid()) continue;
-            Plugin.Log.LogInfo($"{GetPath(task.transform)} | text: \"{task.text}\"");
+            if (!text.gameObject.scene.IsValid()) continue;
+            Plugin.Log.LogInfo($"{GetPath(text.transform)} | text: \"{text.text}\"");
             count++;
         }
         Plugin.Log.LogInfo($"--- {count} TMP_Text found ---");
