@@ -76,7 +76,7 @@ internal static class ModDebug
 
     internal static void DumpAirportText()
     {
-        Plugin.Log.LogInfo($"--- TMP_Text in scene '{UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}' ---");
+        Plugin.Log.LogInfo($"--- TMP_Text in scene '{SceneManager.GetActiveScene().name}' ---");
 
         var count = 0;
         // FindObjectsOfTypeAll also returns assets and prefabs. The IsValid check keeps only
@@ -107,10 +107,8 @@ internal static class ModDebug
 
             var path = GetPath(t);
             var clip = source.clip?.name ?? "null";
-            var playing = source.isPlaying;
-            var loop = source.loop;
             var scripts = string.Join(", ", t.GetComponents<MonoBehaviour>().Select(c => c.GetType().Name));
-            Plugin.Log.LogInfo($"AudioSource on {path} | clip: {clip} | playing: {playing} | loop: {loop} | scripts: {scripts}");
+            Plugin.Log.LogInfo($"AudioSource on {path} | clip: {clip} | playing: {source.isPlaying} | loop: {source.loop} | scripts: {scripts}");
         }
     }
 
@@ -146,9 +144,8 @@ internal static class ModDebug
     internal static void DumpEnableMusicInstances()
     {
         Plugin.Log.LogInfo("--- EnableMusic instances ---");
-        EnableMusic[] instances;
         // The true argument includes inactive instances.
-        instances = Object.FindObjectsOfType<EnableMusic>(true);
+        var instances = Object.FindObjectsOfType<EnableMusic>(true);
 
         if (instances.Length == 0)
         {
