@@ -71,7 +71,6 @@ internal static class LogoPatch
 
         img.sprite = customLogoSprite;
         Plugin.Log.LogInfo($"Swapped sprite on {path}, hidden until reveal delay elapses");
-        return;
     }
 
     static string GetPath(Transform t)
