@@ -29,7 +29,7 @@ public class Plugin : BaseUnityPlugin
 
     void Awake()
     {
-        Log = base.Logger;
+        Log = Logger;
 
         // Applies every [HarmonyPatch] class in this assembly, including the GetText and GetClip
         // patches.
